@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ReverseGearSR : MonoBehaviour {
+
+	public static bool isReverseGear;
+}
