@@ -189,6 +189,14 @@ public class GameTests {
 	}
 
 	[Theory]
+	[InlineData (1, "LevelID")]
+	[InlineData (2, "LevelIDTIME")]
+	public void Next_on_the_last_level_starts_again_from_the_first (int mode, string key) {
+		Assert.StartsWith ("scene 5 | STAGE - 01", Run ($"pref Mode {mode}", $"pref {key} 29", "load 5", "click NextLev"));
+		Assert.Equal (0, PlayerPrefs.GetInt (key));
+	}
+
+	[Theory]
 	[InlineData (2, 1, 2)]
 	[InlineData (4, 3, 4)]
 	[InlineData (6, 5, 6)]

@@ -320,7 +320,7 @@ public class LevelManager : MonoBehaviour {
 		
 		if (PlayerPrefs.GetInt ("Mode") == 1) {
 
-			if (PlayerPrefs.GetInt ("LevelID") <= 29) {
+			if (PlayerPrefs.GetInt ("LevelID") < 29) {
 			
 				PlayerPrefs.SetInt ("LevelID", (PlayerPrefs.GetInt ("LevelID") + 1));
 			
@@ -331,7 +331,7 @@ public class LevelManager : MonoBehaviour {
 			}
 		} else if (PlayerPrefs.GetInt ("Mode") == 2) {
 
-			if (PlayerPrefs.GetInt ("LevelIDTIME") <= 29) {
+			if (PlayerPrefs.GetInt ("LevelIDTIME") < 29) {
 			
 				PlayerPrefs.SetInt ("LevelIDTIME", (PlayerPrefs.GetInt ("LevelIDTIME") + 1));
 			
