@@ -34,6 +34,9 @@ public class GameTests {
 
 	int Logged (string ad) => Regex.Matches (log.ToString (), ad).Count;
 
+	// The scenes that 30 runs of the lines end in.
+	static int[] Scenes (params string[] lines) => Enumerable.Range (0, 30).Select (i => { Run (lines); return Scene; }).Distinct ().Order ().ToArray ();
+
 	[Theory]
 	[InlineData (1, "scene 0 | unlocked: 1 2 3 | selected: 3")]
 	[InlineData (2, "scene 0 | unlocked: 1 2 3 4 5 | selected: 5")]
@@ -45,16 +48,19 @@ public class GameTests {
 	}
 
 	[Theory]
-	[InlineData (5, 1)]
-	[InlineData (12, 3)]
-	[InlineData (25, 5)]
-	public void Choosing_a_level_stores_it_and_loads_the_scene_of_its_group (int id, int scene) {
-		Run ("pref Mode 1", "pref LevelNum 30", "load 0");
+	[InlineData (1, "LevelID", 5, 1)]
+	[InlineData (1, "LevelID", 12, 3)]
+	[InlineData (1, "LevelID", 25, 5)]
+	[InlineData (2, "LevelIDTIME", 5, 1)]
+	[InlineData (2, "LevelIDTIME", 12, 3)]
+	[InlineData (2, "LevelIDTIME", 25, 5)]
+	public void Choosing_a_level_stores_it_and_loads_either_scene_of_its_group (int mode, string key, int id, int scene) {
+		Run ($"pref Mode {mode}", "pref LevelNum 30", "pref LevelNumTM 30", "load 0");
 		var loading = Host.levelSelect.loadingObj;
 		Run ($"click LoadLevel {id}");
 		Assert.True (loading.activeSelf);
-		Assert.Equal (id, PlayerPrefs.GetInt ("LevelID"));
-		Assert.Equal (scene, Scene);
+		Assert.Equal (id, PlayerPrefs.GetInt (key));
+		Assert.Equal (new[] { scene, scene + 1 }, Scenes ("load 0", $"click LoadLevel {id}"));
 	}
 
 	[Fact]
@@ -64,7 +70,7 @@ public class GameTests {
 		Assert.False (PlayerPrefs.saved.ContainsKey ("LevelIDTIME"));
 		Run ("click LoadLevel 2");
 		Assert.Equal (2, PlayerPrefs.GetInt ("LevelIDTIME"));
-		Assert.Equal (1, Scene);
+		Assert.InRange (Scene, 1, 2);
 	}
 
 	[Fact]
@@ -181,7 +187,7 @@ public class GameTests {
 	public void Next_level_adds_up_the_totals_and_loads_the_next_level (int mode, string key) {
 		Run ($"pref Mode {mode}", $"pref {key} 3", "pref TravelledDistance 100", "load 1", "click startEngineButton", "drive 10");
 		var loading = Level.loadingObj;
-		Assert.StartsWith ("scene 1 | STAGE - 05", Run ("click NextLev"));
+		Assert.Matches ("^scene [12] \\| STAGE - 05", Run ("click NextLev"));
 		Assert.True (loading.activeSelf);
 		Assert.Equal (4, PlayerPrefs.GetInt (key));
 		Assert.Equal (110, PlayerPrefs.GetInt ("TravelledDistance"));
@@ -192,7 +198,7 @@ public class GameTests {
 	[InlineData (1, "LevelID")]
 	[InlineData (2, "LevelIDTIME")]
 	public void Next_on_the_last_level_starts_again_from_the_first (int mode, string key) {
-		Assert.StartsWith ("scene 5 | STAGE - 01", Run ($"pref Mode {mode}", $"pref {key} 29", "load 5", "click NextLev"));
+		Assert.Matches ("^scene [56] \\| STAGE - 01", Run ($"pref Mode {mode}", $"pref {key} 29", "load 5", "click NextLev"));
 		Assert.Equal (0, PlayerPrefs.GetInt (key));
 	}
 
@@ -200,11 +206,10 @@ public class GameTests {
 	[InlineData (2, 1, 2)]
 	[InlineData (4, 3, 4)]
 	[InlineData (6, 5, 6)]
-	public void Next_and_retry_stay_in_the_group_of_the_scene (int scene, int first, int last) {
-		Run ("pref Mode 1", $"load {scene}", "click RetryLev");
-		Assert.InRange (Scene, first, last);
-		Run ($"load {scene}", "click NextLev");
-		Assert.Equal (first, Scene);
+	public void Next_and_retry_load_either_scene_of_the_group (int scene, int first, int last) {
+		Run ("pref Mode 1");
+		Assert.Equal (new[] { first, last }, Scenes ($"load {scene}", "click RetryLev"));
+		Assert.Equal (new[] { first, last }, Scenes ($"load {scene}", "click NextLev"));
 	}
 
 	[Fact]

@@ -364,11 +364,11 @@ public class LevelManager : MonoBehaviour {
 		
 		
 		if (SceneManager.GetActiveScene ().buildIndex <= 2) {
-			SceneManager.LoadSceneAsync (UnityEngine.Random.Range (1, 2));
+			SceneManager.LoadSceneAsync (UnityEngine.Random.Range (1, 3));
 		} else if ((SceneManager.GetActiveScene ().buildIndex >= 3) && (SceneManager.GetActiveScene ().buildIndex < 5)) {
-			SceneManager.LoadSceneAsync (UnityEngine.Random.Range (3, 4));
+			SceneManager.LoadSceneAsync (UnityEngine.Random.Range (3, 5));
 		} else if (SceneManager.GetActiveScene ().buildIndex >= 5) {
-			SceneManager.LoadSceneAsync (UnityEngine.Random.Range (5, 6));           
+			SceneManager.LoadSceneAsync (UnityEngine.Random.Range (5, 7));           
 		}
 	}
 	public void RetryLev() {

@@ -56,17 +56,17 @@ public class LevelSelect : MonoBehaviour {
 
              if (id<10)
              {
-                    SceneManager.LoadSceneAsync(UnityEngine.Random.Range(1, 2));
+                    SceneManager.LoadSceneAsync(UnityEngine.Random.Range(1, 3));
               }
 
              else if(id>=10 && id <20)
              {
-                    SceneManager.LoadSceneAsync(UnityEngine.Random.Range(3, 4));
+                    SceneManager.LoadSceneAsync(UnityEngine.Random.Range(3, 5));
               }
 
              else if (id >= 20)
              {
-                    SceneManager.LoadSceneAsync(UnityEngine.Random.Range(5, 6));
+                    SceneManager.LoadSceneAsync(UnityEngine.Random.Range(5, 7));
              }
         } else if (PlayerPrefs.GetInt("Mode") == 2 && id <temp) {
 			
@@ -75,17 +75,17 @@ public class LevelSelect : MonoBehaviour {
 
             if (id < 10)
             {
-                SceneManager.LoadSceneAsync(UnityEngine.Random.Range(1, 2));
+                SceneManager.LoadSceneAsync(UnityEngine.Random.Range(1, 3));
             }
 
             else if (id >= 10 && id < 20)
             {
-                SceneManager.LoadSceneAsync(UnityEngine.Random.Range(3, 4));
+                SceneManager.LoadSceneAsync(UnityEngine.Random.Range(3, 5));
             }
 
             else if (id >= 20)
             {
-                SceneManager.LoadSceneAsync(UnityEngine.Random.Range(5, 6));
+                SceneManager.LoadSceneAsync(UnityEngine.Random.Range(5, 7));
             }
         }
 	}
