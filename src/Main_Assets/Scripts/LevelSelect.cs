@@ -9,7 +9,7 @@ public class LevelSelect : MonoBehaviour {
 	public GameObject[] Locks;	
 	public Sprite SelLevImg, unSeleImg;
 	public GameObject loadingObj;
-	int temp;
+	int unlockedLevels;
 	public Text[] bestTime;
 
 	void Awake() {
@@ -18,9 +18,9 @@ public class LevelSelect : MonoBehaviour {
 
 	void Start () {
 		if (PlayerPrefs.GetInt ("Mode") == 1) {
-			temp = PlayerPrefs.GetInt ("LevelNum");
-			for (int i = 0; i <= temp; i++) {
-				if (temp > i) {
+			unlockedLevels = PlayerPrefs.GetInt ("LevelNum");
+			for (int i = 0; i <= unlockedLevels; i++) {
+				if (unlockedLevels > i) {
 					Locks [i].SetActive (false);
 				}
 			}
@@ -31,9 +31,9 @@ public class LevelSelect : MonoBehaviour {
 			transform.GetChild (PlayerPrefs.GetInt ("LevelNum") - 1).GetComponent<Image> ().sprite = SelLevImg;
 			transform.GetChild (PlayerPrefs.GetInt ("LevelNum") - 1).GetChild (0).GetComponent<Text> ().color = Color.black;
 		} else 	if (PlayerPrefs.GetInt ("Mode") == 2) {
-			temp = PlayerPrefs.GetInt ("LevelNumTM");
-			for (int i = 0; i <= temp; i++) {
-				if (temp > i) {
+			unlockedLevels = PlayerPrefs.GetInt ("LevelNumTM");
+			for (int i = 0; i <= unlockedLevels; i++) {
+				if (unlockedLevels > i) {
 					Locks [i].SetActive (false);
 				}
 			}
@@ -68,7 +68,7 @@ public class LevelSelect : MonoBehaviour {
              {
                     SceneManager.LoadSceneAsync(UnityEngine.Random.Range(5, 7));
              }
-        } else if (PlayerPrefs.GetInt("Mode") == 2 && id <temp) {
+        } else if (PlayerPrefs.GetInt("Mode") == 2 && id <unlockedLevels) {
 			
 			PlayerPrefs.SetInt ("LevelIDTIME", id);
 			loadingObj.SetActive (true);
