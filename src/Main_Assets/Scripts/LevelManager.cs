@@ -402,9 +402,9 @@ public class LevelManager : MonoBehaviour {
 
         if (SceneManager.GetActiveScene().buildIndex <= 2)
         {
-            int asd = UnityEngine.Random.Range(1,3);
-            SceneManager.LoadSceneAsync(asd);
-           Debug.Log("Scene : " + asd);
+            int scene = UnityEngine.Random.Range(1,3);
+            SceneManager.LoadSceneAsync(scene);
+           Debug.Log("Scene : " + scene);
         } else if ((SceneManager.GetActiveScene ().buildIndex >= 3) && (SceneManager.GetActiveScene ().buildIndex < 5)) {
 			SceneManager.LoadSceneAsync (UnityEngine.Random.Range (3,5));
 		} else if (SceneManager.GetActiveScene ().buildIndex >= 5) {
@@ -443,9 +443,9 @@ public class LevelManager : MonoBehaviour {
 
         if (SceneManager.GetActiveScene().buildIndex <= 2)
         {
-            int asd = UnityEngine.Random.Range(1, 3);
-            SceneManager.LoadSceneAsync(asd);
-            Debug.Log("Scene : " + asd);
+            int scene = UnityEngine.Random.Range(1, 3);
+            SceneManager.LoadSceneAsync(scene);
+            Debug.Log("Scene : " + scene);
         }
         else if ((SceneManager.GetActiveScene().buildIndex >= 3) && (SceneManager.GetActiveScene().buildIndex < 5))
         {
