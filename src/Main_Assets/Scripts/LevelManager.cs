@@ -676,8 +676,8 @@ public class LevelManager : MonoBehaviour {
 
 	public void ShowDisGear() {
 
-		DistanceTxt.text = string.Empty + (int)PlayerSrObj.distanceTravelled + " M";
-		GearTxt.text = string.Empty + PlayerSrObj.currentGear + " Gear";
+		DistanceTxt.text = (int)PlayerSrObj.distanceTravelled + " M";
+		GearTxt.text = PlayerSrObj.currentGear + " Gear";
 	}
 
 }
